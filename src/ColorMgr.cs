@@ -98,10 +98,11 @@ public class ColorMgr : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only resets flags; the colours themselves come from the inspector fields.
+	/// The colours come from the inspector fields, so the config is got at once; clearing the
+	/// done-flags makes Update apply them again.
 	/// </summary>
 	void getConfig (){
-		gotConfig = false;
+		gotConfig = true;
 		changedUI = false;
 		changedPlayer = false;
 		
@@ -173,7 +174,7 @@ public class ColorMgr : MonoBehaviour {
 			int i = 1;
 			Debug.Log ("Received " + leaderboard.scores.Length + " scores");
 			foreach(IScore score in leaderboard.scores ) {
-				nameList += i + ". " + score.leaderboardID + "\n";
+				nameList += i + ". " + score.userID + "\n";
 				scoreList += score.value + "\n";
 				i++;
 			}

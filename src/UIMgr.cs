@@ -209,9 +209,8 @@ public class UIMgr : MonoBehaviour {
 		removeAllObstacles();
 		gameUI.SetActive(true);
 		hasShownRecord = false;
-		if (!getHasSeenControls()) {
-			instructions.SetActive(true);
-		}
+		// Hidden again once the controls were seen, even when the last run ended before they hid.
+		instructions.SetActive(!getHasSeenControls());
 		player.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
 		resetScore();
 	}
