@@ -224,6 +224,8 @@ public class UIMgr : MonoBehaviour {
 		// Counts runs ended; once it reaches 5 every return to the menu tries an ad until one
 		// opens and resets it.
 		numDeaths++;
+		// The menu is no run: while still playing, the spawner would drop a record line here.
+		isPlaying = false;
 		removeAllObstacles();
 		mainMenu.SetActive(true);
 		pausePanel.SetActive(false);

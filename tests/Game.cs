@@ -53,6 +53,15 @@ static class Game
 		Run("wait 1");
 	}
 
+	/// <summary>Plays a run that crashes at the distance, and waits for the menu.</summary>
+	public static void RunTo(int distance)
+	{
+		Play();
+		Distance.distance = distance;
+		Crash();
+		Run("wait 2.1");
+	}
+
 	/// <summary>Puts hole 1, whose right bar covers x 0, on the player: the next fixed step is a crash.</summary>
 	public static Transform Crash() => UnityEngine.Object.Instantiate(Spawner.hole1, Player.position, Player.rotation);
 }

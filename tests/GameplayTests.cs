@@ -120,9 +120,10 @@ public class GameplayTests
 	[Fact]
 	public void TheRecordLineComesOnceARun10BeforeTheBest()
 	{
-		Game.Boot();
-		PlayerPrefs.SetInt("playerScore", 15);
-		Game.Run("wait 1.1");
+		Game.Start();
+		Game.RunTo(15);
+		Game.Run("wait 1");
+		Assert.Equal(0, Game.Count("record line"));
 		Game.Play();
 		Game.Run("wait 4.9");
 		Assert.Equal(0, Game.Count("record line"));

@@ -36,20 +36,12 @@ public class OnlineTests
 		Assert.Equal(1, Game.Lines("Play Games: achievements:"));
 	}
 
-	static void RunTo(int distance)
-	{
-		Game.Play();
-		Game.Distance.distance = distance;
-		Game.Crash();
-		Game.Run("wait 2.1");
-	}
-
 	[Fact]
 	public void ASignedInRunIsReportedAndUnlocksTheAchievementsItReached()
 	{
 		Game.Start();
 		Game.Run("click login");
-		RunTo(450);
+		Game.RunTo(450);
 		Assert.Equal(1, Game.Lines("score 450 reported to YOUR_LEADERBOARD_ID"));
 		Assert.Equal(3, Game.Lines("achievement unlocked: YOUR_ACHIEVEMENT_ID_"));
 		Assert.Equal(1, Game.Lines("unlocked: YOUR_ACHIEVEMENT_ID_400"));
@@ -60,9 +52,9 @@ public class OnlineTests
 	{
 		Game.Start();
 		Game.Run("click login");
-		RunTo(50);
+		Game.RunTo(50);
 		Game.Run("click login");
-		RunTo(120);
+		Game.RunTo(120);
 		Assert.Equal(1, Game.Lines("reported"));
 		Assert.Contains("| BEST DISTANCE: 120 |", Game.Status());
 		Assert.Contains("| BEST DISTANCE: 50 |", Game.Run("click login"));
@@ -73,7 +65,7 @@ public class OnlineTests
 	{
 		Game.Start("--platform", "IPhonePlayer");
 		Game.Run("click login");
-		RunTo(450);
+		Game.RunTo(450);
 		Assert.Equal(0, Game.Lines("reported") + Game.Lines("unlocked"));
 	}
 
@@ -84,7 +76,7 @@ public class OnlineTests
 		Assert.Equal(1, Game.Lines("ad loaded"));
 		for (int run = 1; run <= 10; run++)
 		{
-			RunTo(0);
+			Game.RunTo(0);
 			Assert.Equal(run / 5, Game.Lines("interstitial ad shown"));
 			Assert.Equal(run < 6 ? 1 : 2, Game.Lines("ad loaded"));
 		}
