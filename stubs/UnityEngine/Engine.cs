@@ -191,7 +191,7 @@ namespace UnityEngine
 		public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		internal static string sceneToLoad;
 		internal const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 		static float fixedTime;
 
@@ -250,7 +250,7 @@ namespace UnityEngine
 
 		internal static void Send(MonoBehaviour script, string methodName, object value = null)
 		{
-			string key = script.GetType().FullName + "." + methodName;
+			(Type, string) key = (script.GetType(), methodName);
 			if (!methods.TryGetValue(key, out MethodInfo method)) methods[key] = method = script.GetType().GetMethod(methodName, Flags);
 			method?.Invoke(script, method.GetParameters().Length == 0 ? null : new[] { value });
 		}
