@@ -75,10 +75,10 @@ public class SpawnScript : MonoBehaviour {
 				} else if (spawnChance <= spinnerChance && spawnChance > smasherChance) {
 					Instantiate (spinner);
 				} else if (spawnChance <= stairsChance && spawnChance > spinnerChance) {
-					Instantiate (stairs);
+					Transform stairsInstance = Instantiate (stairs);
 					int stairDirec = Random.Range (0, 2);
 					if (stairDirec == 1) {
-						stairs.localScale = new Vector3 (stairs.localScale.x, stairs.localScale.y*-1, stairs.localScale.z);
+						stairsInstance.localScale = new Vector3 (stairsInstance.localScale.x, stairsInstance.localScale.y*-1, stairsInstance.localScale.z);
 					}
 				} else if (spawnChance <= moverChance && spawnChance > stairsChance) {
 					Instantiate (mover);
