@@ -346,7 +346,10 @@ public class UIMgr : MonoBehaviour {
 	private void RequestInterstitial() {
 		string adUnitId = "YOUR_AD_UNIT_ID";
 
-		// Initialize an InterstitialAd.
+		// Destroy the previous InterstitialAd, then initialize a new one.
+		if (this.interstitial != null) {
+			this.interstitial.Destroy();
+		}
 		this.interstitial = new InterstitialAd(adUnitId);
 
 		// Register for ad events.
