@@ -7,7 +7,7 @@ public class CameraScale : MonoBehaviour {
 		// Letterboxes to 9:16. A 1080x2160 screen gives 0.5/0.5625 ≈ 0.889, so the viewport is
 		// 0.889 high with 0.056 bars above and below.
 		float referenceAspect = 0.5625f;
-		float currentAspect = (float)Screen.width / (float)Screen.height;
+		float currentAspect = (float)Screen.width / Screen.height;
 		float widthToHeightRatio = currentAspect / referenceAspect;
 		Camera camera = GetComponent<Camera>();
 		if(widthToHeightRatio < 1){
