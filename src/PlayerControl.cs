@@ -129,9 +129,8 @@ public class PlayerControl : MonoBehaviour {
 	}
 
 	void OnTriggerEnter2D(Collider2D other){
-		string tag = other.tag;
 		// The isDead check makes a crash count once even if several Death colliders are touched.
-		if (tag == "Death" && !(GameObject.Find ("UIManager").GetComponent<UIMgr>().isDead)) {
+		if (other.tag == "Death" && !(GameObject.Find ("UIManager").GetComponent<UIMgr>().isDead)) {
 
 			// FixedUpdate returns early while dead, so speed stays 0 until ReloadGame.
 			realFallSpeed = 0;

@@ -259,8 +259,7 @@ public class UIMgr : MonoBehaviour {
 	}
 
 	public string getPlayerName() {
-		string name = PlayerPrefs.GetString("playerName");
-		return name;
+		return PlayerPrefs.GetString("playerName");
 	}
 
 	void savePlayerName() {
